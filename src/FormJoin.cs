@@ -65,8 +65,7 @@ namespace CJoin
                 case Const.JOIN_TYPE.RIGHT:
                     RadioButtonRight.Checked = true;
                     break;
-                // For CROSS, the designer's INNER check stays visible, but JoinType keeps CROSS
-                // until a radio button changes.
+                // For CROSS no radio button is checked, and JoinType keeps CROSS until one is.
                 default:
                     break;
             }
@@ -150,7 +149,6 @@ namespace CJoin
             // RadioButtonINNER
             // 
             this.RadioButtonINNER.AutoSize = true;
-            this.RadioButtonINNER.Checked = true;
             this.RadioButtonINNER.Location = new System.Drawing.Point(12, 74);
             this.RadioButtonINNER.Name = "RadioButtonINNER";
             this.RadioButtonINNER.Size = new System.Drawing.Size(208, 16);

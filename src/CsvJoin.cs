@@ -20,6 +20,8 @@ namespace CJoin
             {
                 parser.SetDelimiters(",");
                 parser.HasFieldsEnclosedInQuotes = true;
+                // Fields keep their spaces; removing them is the Trim conversion's job.
+                parser.TrimWhiteSpace = false;
                 while (!parser.EndOfData)
                 {
                     records.Add(parser.ReadFields());

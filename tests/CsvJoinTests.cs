@@ -14,7 +14,7 @@ namespace CJoin.Tests
             string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
             Directory.CreateDirectory(dir);
             File.WriteAllText(Path.Combine(dir, "1.csv"), "id,name\r\n1,\"Sato, A\"\r\n2,Suzuki\r\n");
-            File.WriteAllText(Path.Combine(dir, "2.csv"), "key,city\r\n1,Tokyo\r\n3,Nagoya\r\n1,Osaka\r\n");
+            File.WriteAllText(Path.Combine(dir, "2.csv"), "key,city\r\n1,Tokyo\r\n3,Nagoya\r\n1,Osaka \r\n");
             var setting = new CJoinSetting
             {
                 FilePathCSV1 = Path.Combine(dir, "1.csv"),
@@ -36,10 +36,10 @@ namespace CJoin.Tests
         }
 
         [Theory]
-        [InlineData(Const.JOIN_TYPE.INNER, "\"Sato, A\",T0ky0|\"Sato, A\",Osaka|")]
-        [InlineData(Const.JOIN_TYPE.LEFT, "\"Sato, A\",T0ky0|\"Sato, A\",Osaka|Suzuki,|")]
-        [InlineData(Const.JOIN_TYPE.RIGHT, "\"Sato, A\",T0ky0|,Nag0ya|\"Sato, A\",Osaka|")]
-        [InlineData(Const.JOIN_TYPE.CROSS, "\"Sato, A\",T0ky0|\"Sato, A\",Nag0ya|\"Sato, A\",Osaka|Suzuki,T0ky0|Suzuki,Nag0ya|Suzuki,Osaka|")]
+        [InlineData(Const.JOIN_TYPE.INNER, "\"Sato, A\",T0ky0|\"Sato, A\",Osaka |")]
+        [InlineData(Const.JOIN_TYPE.LEFT, "\"Sato, A\",T0ky0|\"Sato, A\",Osaka |Suzuki,|")]
+        [InlineData(Const.JOIN_TYPE.RIGHT, "\"Sato, A\",T0ky0|,Nag0ya|\"Sato, A\",Osaka |")]
+        [InlineData(Const.JOIN_TYPE.CROSS, "\"Sato, A\",T0ky0|\"Sato, A\",Nag0ya|\"Sato, A\",Osaka |Suzuki,T0ky0|Suzuki,Nag0ya|Suzuki,Osaka |")]
         public void JoinKindsPairRowsAsDescribed(Const.JOIN_TYPE type, string rows)
         {
             CJoinSetting setting = MakeSetting(type, 0, 0);

@@ -35,7 +35,7 @@ namespace CJoin.Tests
                 });
                 Assert.Equal(3, CsvJoin.Execute(frmMain.GetSetting()));
             }
-            Assert.Equal("name,city\r\n\"Sato, A\",T0ky0\r\n\"Sato, A\",Osaka\r\nSuzuki,\r\n", File.ReadAllText(setting.FilePathOutput));
+            Assert.Equal("name,city\r\n\"Sato, A\",T0ky0\r\n\"Sato, A\",Osaka \r\nSuzuki,\r\n", File.ReadAllText(setting.FilePathOutput));
         }
 
         [Fact]

@@ -239,9 +239,11 @@ namespace CJoin
             {
                 Serializer.Serialize(writer, SettingList);
             }
-            ComboBoxSetting.Items.Clear();
-            ComboBoxSetting.Items.AddRange(SettingList.Select(s => s.Name).ToArray());
-            ComboBoxSetting.Text = setting.Name;
+            // Only a new name is added, so the list keeps SettingList's order and the typed text stays.
+            if (!ComboBoxSetting.Items.Contains(setting.Name))
+            {
+                ComboBoxSetting.Items.Add(setting.Name);
+            }
         }
 
         private void ComboBoxSetting_SelectedIndexChanged(object sender, EventArgs e)

@@ -20,6 +20,7 @@ namespace CJoin.Tests
             Assert.Equal("a+b", Conv("Replace", "a-b", "-", "+"));
             Assert.Equal("", Conv("Replace", null, "-", "+"));
             Assert.Equal("x", Conv("Trim", " x ", ""));
+            Assert.Equal("x", Conv("Trim", " x ", new string[] { null }));
             Assert.Equal(" x", Conv("Trim", "* x*", "*b"));
         }
     }

@@ -83,9 +83,9 @@ namespace CJoin.StrConv.Logic
         public string Convert(string before, params string[] options)
         {
             before = BrarovexSoftwareCore.SYTATIATool.ConvertNullToSpace(before);
-            // An empty option (length 0) falls back to trimming whitespace rather than failing on
+            // A null or empty option falls back to trimming whitespace rather than failing on
             // the character lookup below.
-            if (options == null || options.Length < 1 || options[0].Length == 0)
+            if (options == null || options.Length < 1 || string.IsNullOrEmpty(options[0]))
                 return before.Trim();
 
             // Only the first character of the option is used as the trim character, so an option

@@ -28,10 +28,9 @@ namespace CJoin
             {
                 foreach (DataGridViewRow dr in frmMain.DataGridViewCSV1.Rows)
                 {
-                    string cellValue = JSKTool.ConvertNullToSpace(dr.Cells[0].Value);
                     // Each item's position equals its grid row index, so SelectedIndex can be
                     // stored directly as the key index.
-                    ComboBoxCSV1.Items.Add(cellValue);
+                    ComboBoxCSV1.Items.Add(JSKTool.ConvertNullToSpace(dr.Cells[0].Value));
                 }
                 // A saved index past the list is ignored and leaves nothing selected. An index of
                 // -1 passes this check and clears the selection.
@@ -45,8 +44,7 @@ namespace CJoin
             {
                 foreach (DataGridViewRow dr in frmMain.DataGridViewCSV2.Rows)
                 {
-                    string cellValue = JSKTool.ConvertNullToSpace(dr.Cells[0].Value);
-                    ComboBoxCSV2.Items.Add(cellValue);
+                    ComboBoxCSV2.Items.Add(JSKTool.ConvertNullToSpace(dr.Cells[0].Value));
                 }
                 if (ComboBoxCSV2.Items.Count > frmMain.JoinIndexCSV2)
                 {
